@@ -40,7 +40,7 @@ public class CarCollectionControl : MonoBehaviour
 	{
 		GameData gd = DataClass.Instance.gameData;
 
-		var posAnchor = gd.currentGameMode == eGameMode.Champion ? TrackControl.Instance.GetChampionModePlayerPosAnchor() : TrackControl.Instance.GetRacingModePlayerPosAnchor();
+		var posAnchor = gd.currentGameMode == GameMode.ChampionShip ? TrackControl.Instance.GetChampionModePlayerPosAnchor() : TrackControl.Instance.GetRacingModePlayerPosAnchor();
 
 		var charObject = Instantiate(DataClass.Instance.userData.GetCurrentCharData().GetOriginal().playModelPrefab, posAnchor.position, posAnchor.rotation) as GameObject;
 
@@ -60,7 +60,7 @@ public class CarCollectionControl : MonoBehaviour
 	{
 		GameData gd = DataClass.Instance.gameData;
 
-		var posAnchor = gd.currentGameMode == eGameMode.Champion ? TrackControl.Instance.GetChampionModeCarPosAnchor() : TrackControl.Instance.GetRacingModeCarPosAnchor();
+		var posAnchor = gd.currentGameMode == GameMode.ChampionShip ? TrackControl.Instance.GetChampionModeCarPosAnchor() : TrackControl.Instance.GetRacingModeCarPosAnchor();
 
 		Transform eachPos;
 		GameObject instObj;

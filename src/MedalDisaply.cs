@@ -16,7 +16,7 @@ public class MedalDisaply : DCAnimateClose
 		// modes map places 1 to 3 onto tabs 0 to 2 and everything else onto tab 3.
 		switch (DataClass.Instance.gameData.currentGameMode)
 		{
-			case ModeType.All :
+			case GameMode.All :
 				if(pos == 1)
 					medalTab.TabSelect(4);
 				else

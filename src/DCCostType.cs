@@ -1,0 +1,5 @@
+public enum DCCostType
+{
+	gold,
+	dia,
+}
