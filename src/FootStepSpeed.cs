@@ -26,5 +26,6 @@ public class FootStepSpeed : MonoBehaviour {
 		// Clip speed is distance times speedRatio. A distance of 2 with ratio 0.5 gives 1, and a
 		// ratio of 0 freezes it.
 		animation[footAnimName].speed = curSpeed * speedRatio;
+		oldPos = myTrans.position;
 	}
 }
