@@ -61,6 +61,15 @@ public abstract class GameTest : IDisposable
 		GameObjectProvider.Instance.objects = GameObjectProvider.Instance.objects.Concat(objects).ToArray();
 	}
 
+	// An inactive named scene object in GameObjectProvider's list.
+	protected static GameObject Named(string name)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		Provide(go);
+		return go;
+	}
+
 	protected static PlayMakerFSM Storyboard(params string[] states)
 	{
 		PlayMakerFSM fsm = RaceScene.SceneObject<PlayMakerFSM>("storyboard");
