@@ -129,6 +129,8 @@ public class ScreenTests : GameTest
 		var opp = new OppCharOriginalData { id = "o01", animalID = "mb01", riderItem = "i01", headItem = "h01", riderMat = new Material() };
 		SceneObject<OppCharOriginalDataLoader>("o01", l => l.charData = opp);
 		OppCharOriginalData.MakeList();
+		ItemOriginalData.MakeList();
+		Assert.Equal(("h01", null), (ItemOriginalData.GetItemList(ItemType.Head).Single().id, ItemOriginalData.GetItemList(ItemType.None)));
 		Assert.Equal((opp, 2.5f, PrefabProvider.Instance.GetPrefabObject("opp01")), (OppCharOriginalData.list.Single(), opp.GetItemSpeedStat(), opp.GetAnimalPrefab()));
 		D.userData.riderItem = "i01";
 		var eq = Rig<ItemEquip>(out var skin);
