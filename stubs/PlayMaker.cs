@@ -40,6 +40,7 @@ namespace HutongGames.PlayMaker
 	{
 		public List<FsmState> States = new List<FsmState>();
 		public FsmState ActiveState;
+		bool finishedSent;
 
 		public string ActiveStateName { get { return ActiveState == null ? null : ActiveState.Name; } }
 
@@ -74,6 +75,7 @@ namespace HutongGames.PlayMaker
 		void Enter(FsmState state)
 		{
 			ActiveState = state;
+			finishedSent = false;
 			foreach (var action in state.Actions)
 			{
 				action.Fsm = this;
@@ -86,6 +88,16 @@ namespace HutongGames.PlayMaker
 				if (ActiveState != state)
 					return;
 			}
+			SendFinished(state);
+		}
+
+		// FINISHED goes to the state once all its actions have finished, once per entry.
+		void SendFinished(FsmState state)
+		{
+			if (ActiveState != state || finishedSent || !Array.TrueForAll(state.Actions, a => a.Finished))
+				return;
+			finishedSent = true;
+			Event(new FsmEvent("FINISHED"));
 		}
 
 		public void Update()
@@ -101,6 +113,7 @@ namespace HutongGames.PlayMaker
 				if (ActiveState != state)
 					return;
 			}
+			SendFinished(state);
 		}
 	}
 

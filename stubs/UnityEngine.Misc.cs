@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): time, input, debug log, application, screen,
-// random, physics (triggers only), attributes and the rendering, animation and audio holders,
-// which keep what they are given and play nothing.
+// random, physics (rays and triggers on sphere colliders), attributes and the rendering,
+// animation and audio holders, which keep what they are given and play nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,7 +78,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string path = Path.Combine(Path.GetTempPath(), "unity-standin", Environment.ProcessId.ToString());
+		static string path = Path.Combine(Path.GetTempPath(), "unity-standin");
 		// A level load waiting for the next Host.Step, which sends OnLevelWasLoaded; nothing is unloaded.
 		internal static int? pending;
 
@@ -122,15 +122,31 @@ namespace UnityEngine
 		public float distance;
 	}
 
-	// No physics world: rays hit nothing. Triggers are found by the Host from collider radii.
+	// No physics world: colliders are spheres of their radius; triggers are found by the Host.
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
+		// The nearest enabled collider of an active object on a layer in layerMask whose sphere the ray meets.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default;
-			return false;
+			bool hit = false;
+			Vector3 d = direction.normalized;
+			foreach (var c in Host.comps.OfType<Collider>())
+			{
+				if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & 1 << c.gameObject.layer) == 0)
+					continue;
+				Vector3 v = c.transform.position - origin;
+				float along = Vector3.Dot(v, d), across = v.sqrMagnitude - along * along;
+				float t = along - Mathf.Sqrt(Mathf.Max(0, c.radius * c.radius - across));
+				if (across <= c.radius * c.radius && t >= 0 && t <= maxDistance && (!hit || t < hitInfo.distance))
+				{
+					hitInfo.distance = t;
+					hit = true;
+				}
+			}
+			return hit;
 		}
 	}
 

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> made)
 		{
-			var g = new GameObject(src.name) { tag = src.tag, self = src.self };
+			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, self = src.self };
 			Transform t = g.transform, st = src.transform;
 			t.lp = st.lp;
 			t.lr = st.lr;
@@ -157,6 +157,7 @@ namespace UnityEngine
 		internal List<Component> comps = new List<Component>();
 		internal bool self = true;
 		public string tag = "Untagged";
+		public int layer;
 		public Transform transform { get; }
 
 		public GameObject() : this("New Game Object") { }
@@ -194,6 +195,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(Transform))
+				return transform;
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			comps.Add(c);

@@ -147,9 +147,9 @@ public class HudTests : GameTest
 	{
 		var editor = RaceScene.SceneObject<PathEditor>("path");
 		var nodes = Enumerable.Range(0, 3).Select(i => Ui<Transform>(editor.gameObject, "n" + i)).ToArray();
-		Assert.Equal(nodes, PathEditor.Path);
+		Assert.True(nodes.SequenceEqual(PathEditor.Path));
 		Object.Destroy(nodes[1].gameObject);
-		Assert.Equal(new[] { nodes[0], nodes[2] }, PathEditor.Path);
+		Assert.True(new[] { nodes[0], nodes[2] }.SequenceEqual(PathEditor.Path));
 	}
 
 	[Fact]

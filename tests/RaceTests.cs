@@ -227,6 +227,13 @@ public class RaceTests : GameTest
 		Assert.False(coins[0].gameObject.activeSelf);
 		Assert.Equal("1", info.coinText.text);
 		Assert.Equal("pop", info.GetComponent<Animator>().lastState);
+		CoinBuilder.Instance.wallMask = 1 << 9;
+		CoinBuilder.Instance.coinPopOffset = new Vector3(0, 0.8f, 0);
+		foreach (var (side, layer) in new[] { (8, 9), (-12, 9), (4, 0), (-4, 0) })
+			RaceScene.SceneObject<Collider>("wall", c => { c.radius = 1; c.gameObject.layer = layer; })
+				.transform.position = RaceScene.TrackPoint(0.5f, side) + new Vector3(0, 0.8f, 0);
+		Assert.Contains(Mathf.Round(CoinBuilder.Instance.GetDistToWall(0.5f) * 100), new[] { 700f, 1100f });
+		Assert.Equal(20, CoinBuilder.Instance.GetDistToWall(0.25f));
 	}
 
 	[Fact]

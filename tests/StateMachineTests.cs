@@ -78,7 +78,7 @@ public class StateMachineTests : GameTest
 	[Fact]
 	public void SetUserFlagSetsAndSaves()
 	{
-		Machine(new PMSetUserFlag { flagName = "tutorial", integer = 3 });
+		Assert.Equal("FINISHED", Machine(new PMSetUserFlag { flagName = "tutorial", integer = 3 }, "FINISHED").ActiveStateName);
 		Assert.Equal(3, DataClass.Instance.userData.GetFlag("tutorial"));
 		Assert.True(DataClass.Instance.LoadUserData());
 		Assert.Equal(3, DataClass.Instance.userData.GetFlag("tutorial"));
@@ -106,12 +106,14 @@ public class StateMachineTests : GameTest
 		menu.AddComponent<DCAnimateClose>();
 		GameObjectProvider.Instance.StartupObject("hud");
 		GameObjectProvider.Instance.StartupObject("menu");
-		Machine(new PMTransition { transitionObj = "transition", transtionTime = 0.25f, quitExceptObj = new[] { "transition", "hud" }, forcedDisable = forced });
+		PlayMakerFSM fsm = Machine(new PMTransition { transitionObj = "transition", transtionTime = 0.25f, quitExceptObj = new[] { "transition", "hud" }, forcedDisable = forced }, "FINISHED");
 		Assert.True(transition.activeSelf);
 		Step(5);
 		Assert.True(menu.activeSelf);
+		Assert.Equal("act", fsm.ActiveStateName);
 		Step(3);
 		Assert.Equal(!forced, menu.activeSelf);
+		Assert.Equal("FINISHED", fsm.ActiveStateName);
 		Step(8);
 		Assert.False(menu.activeSelf);
 		Assert.True(hud.activeSelf && transition.activeSelf);
