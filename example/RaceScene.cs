@@ -141,11 +141,13 @@ public static class RaceScene
 		return SceneObject<CarCollectionControl>("CarCollection", c => c.carPrefabs = new[] { OppCar("car01"), OppCar("car02") });
 	}
 
-	// What the race's state machine does at the start: place the cars, let the ranks settle for a
-	// frame, start the cars, show the steering UI and build coins.
+	// What the race's state machine does at the start: place the cars, let the ranks settle (in
+	// the first frame every car tracks its distance, in the second each counts the others'), start
+	// the cars, show the steering UI and build coins.
 	public static void StartRace(CarCollectionControl race)
 	{
 		race.Init();
+		Host.Step(0.02f);
 		Host.Step(0.02f);
 		race.EnableCarControl();
 		ControlUI.Instance.gameObject.SetActive(true);

@@ -5,6 +5,8 @@ public static class DCConst
 {
 	// Season stars needed for gold, silver and bronze (5 tracks of up to 3 stars).
 	public static readonly int[] TROPHY_STARS = { 15, 10, 5 };
+	// Seasons in the game, up to the last season achievement, "season50".
+	public const int SEASON_COUNT = 50;
 	// Trophy points for gold, silver, bronze and none.
 	public static readonly int[] TROPHY_REWARD = { 100, 50, 20, 0 };
 

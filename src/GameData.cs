@@ -19,7 +19,7 @@ public class GameData
 	public int LapCount;
 	public int finalPos;
 
-	public float turboGauge;	// 0..1, filled by the race
+	public float turboGauge;	// 0..1; TorboOn needs it full, and nothing in these scripts fills it
 
 	// Set by UpdateFinalStat.
 	public RunnerStat finalStat;

@@ -9,7 +9,7 @@ public class GameRecord
 	public List<SeasonRecordData> seasonRecord;
 
 	/// <summary>
-	/// Copies the current season's stars into its entry; the season counts as cleared when all its
+	/// Keeps an entry for every season of the game and copies the current season's stars into its entry; the season counts as cleared when all its
 	/// tracks are.
 	/// </summary>
 	public void UpdateSeasonRecord()
@@ -18,7 +18,7 @@ public class GameRecord
 
 		if(seasonRecord == null)
 			seasonRecord = new List<SeasonRecordData>();
-		while(seasonRecord.Count <= sData.seasonNum)
+		while(seasonRecord.Count <= sData.seasonNum || seasonRecord.Count < DCConst.SEASON_COUNT)
 			seasonRecord.Add(new SeasonRecordData());
 
 		SeasonRecordData record = seasonRecord[sData.seasonNum];

@@ -81,8 +81,8 @@ public class ItemOriginalData
 	
 
 	/// <summary>
-	/// Rebuilds the full list and the four per-slot lists from dict, each ordered by key; call
-	/// after all item loaders have woken.
+	/// Rebuilds the full list and the four per-slot lists from dict, each ordered by key; each item
+	/// loader calls it as it wakes.
 	/// </summary>
 	public static void MakeList()
 	{
@@ -128,7 +128,7 @@ public class ItemOriginalData
 	
 	
 	/// <summary>
-	/// Returns null for any type other than the four slots, and also before MakeList has run.
+	/// Returns null for any type other than the four slots, and also before any item loader has woken.
 	/// </summary>
 	public static List<ItemOriginalData> GetItemList(ItemType itemType)
 	{

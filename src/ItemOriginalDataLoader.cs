@@ -5,7 +5,8 @@ public class ItemOriginalDataLoader : MonoBehaviour
 	public ItemOriginalData itemData;
 	
 	/// <summary>
-	/// Creates the shared containers on first use, then adds this item under its "id.Type" key.
+	/// Creates the shared containers on first use, then adds this item under its "id.Type" key and
+	/// rebuilds the lists.
 	/// </summary>
 	private void Awake()
 	{
@@ -16,5 +17,6 @@ public class ItemOriginalDataLoader : MonoBehaviour
 		// error.
 		if(!ItemOriginalData.dict.ContainsKey(string.Format("{0}.{1}", itemData.id, itemData.itemType.ToString())))
 			ItemOriginalData.dict.Add(string.Format("{0}.{1}", itemData.id, itemData.itemType.ToString()), itemData);
+		ItemOriginalData.MakeList();
 	}
 }

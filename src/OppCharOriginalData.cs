@@ -36,8 +36,7 @@ public class OppCharOriginalData
 	
 	
 	/// <summary>
-	/// Rebuilds list from dict ordered by id, so call after every loader has run; opponents
-	/// registered later are missing until it runs again.
+	/// Rebuilds list from dict ordered by id; each loader calls it as it wakes.
 	/// </summary>
 	public static void MakeList()
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Registers its serialized opponent into the shared dictionary when the scene object wakes.
+/// Registers its serialized opponent into the shared dictionary and list when the scene object wakes.
 /// </summary>
 public class OppCharOriginalDataLoader : MonoBehaviour 
 {
@@ -15,5 +15,6 @@ public class OppCharOriginalDataLoader : MonoBehaviour
 		// First loader with a given id wins; later duplicates are ignored silently.
 		if(!OppCharOriginalData.dict.ContainsKey(charData.id))
 			OppCharOriginalData.dict.Add(charData.id, charData);
+		OppCharOriginalData.MakeList();
 	}
 }

@@ -36,6 +36,13 @@ public class RankManager : MonoBehaviour
 			if (other != this && other != null && other.streetDistance > streetDistance)
 				rankingNumber++;
 		}
+
+		// The player's car keeps the game data's place and racer count.
+		if (GetComponent<CarMainControl>() != null)
+		{
+			DataClass.Instance.gameData.PlayerPos = rankingNumber;
+			DataClass.Instance.gameData.racerCount = enabledCars.Count;
+		}
 	}
 
 	void Track()

@@ -189,10 +189,10 @@ public class RaceTests : GameTest
 		var last = r.carControl[2];
 		Assert.Same(data, last.GetComponent<Probe>().got);
 		Assert.Equal(r.carControl[1].originalSpeed + 5.25f, last.originalSpeed, 3);
-		Assert.Equal(4, r.GetRacerCount());
-		Assert.Equal(4, r.GetPlayerPos());
+		Assert.Equal((4, 4, 4, 4), (r.GetRacerCount(), r.GetPlayerPos(), Gd.racerCount, GameControl.Instance.GetPlayerPos()));
 		Step(30);
 		Assert.Equal(r.playerRnakInfo.rankingNumber, r.GetPlayerPos());
+		Assert.Equal(r.GetPlayerPos(), GameControl.Instance.GetPlayerPos());
 		Assert.Equal(r.playerRnakInfo.streetDistance, r.GetPlayerStreetDistance());
 		r.DisableCarControl();
 		Assert.False(P.enabled || r.carControl.Any(c => c.enabled));
@@ -203,6 +203,7 @@ public class RaceTests : GameTest
 	{
 		Race(false);
 		var car = Object.FindObjectOfType<GameTestControl>().GetRanker(pos);
+		Assert.Same(hit ? r.carControl[2].GetComponent<RankManager>() : r.playerRnakInfo, car);
 		r.RemoveOppChar(pos);
 		Step(5);
 		Assert.Equal(hit, car.transform.position.y > 0.5f);

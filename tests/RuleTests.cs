@@ -42,19 +42,19 @@ public class RuleTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(5, 5, true)]
-	[InlineData(5, 4, false)]
-	[InlineData(0, 0, false)]
-	public void SeasonRecordExtendsListAndCopiesStarsAndCleared(int tracks, int cleared, bool isCleared)
+	[InlineData(2, 5, 5, true, 50)]
+	[InlineData(2, 5, 4, false, 50)]
+	[InlineData(52, 0, 0, false, 53)]
+	public void SeasonRecordExtendsListAndCopiesStarsAndCleared(int season, int tracks, int cleared, bool isCleared, int count)
 	{
 		SceneObject<DataClass>("data");
 		var ud = DataClass.Instance.userData;
-		ud.seasonData = new SeasonData(2, DataClass.Instance.appData.seasonTrackIds.Take(tracks).ToArray());
+		ud.seasonData = new SeasonData(season, DataClass.Instance.appData.seasonTrackIds.Take(tracks).ToArray());
 		for (int i = 0; i < tracks; i++)
 			(ud.seasonData.seasonTrack[i].starNum, ud.seasonData.seasonTrack[i].isCleared) = (2, i < cleared);
 		ud.gameRecord.UpdateSeasonRecord();
 		var list = ud.gameRecord.seasonRecord;
-		Assert.Equal((3, 2 * tracks, isCleared), (list.Count, list[2].starNum, list[2].isCleared));
+		Assert.Equal((count, 2 * tracks, isCleared), (list.Count, list[season].starNum, list[season].isCleared));
 	}
 
 	[Fact]

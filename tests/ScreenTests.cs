@@ -128,8 +128,6 @@ public class ScreenTests : GameTest
 		AddItem("h01", ItemType.Head, 0.5f);
 		var opp = new OppCharOriginalData { id = "o01", animalID = "mb01", riderItem = "i01", headItem = "h01", riderMat = new Material() };
 		SceneObject<OppCharOriginalDataLoader>("o01", l => l.charData = opp);
-		OppCharOriginalData.MakeList();
-		ItemOriginalData.MakeList();
 		Assert.Equal(("h01", null), (ItemOriginalData.GetItemList(ItemType.Head).Single().id, ItemOriginalData.GetItemList(ItemType.None)));
 		Assert.Equal((opp, 2.5f, PrefabProvider.Instance.GetPrefabObject("opp01")), (OppCharOriginalData.list.Single(), opp.GetItemSpeedStat(), opp.GetAnimalPrefab()));
 		D.userData.riderItem = "i01";
@@ -221,7 +219,7 @@ public class ScreenTests : GameTest
 		AddDialoguePrefab();
 		var ud = D.userData;
 		ud.seasonData.seasonNum = 1;
-		ud.gameRecord.seasonRecord = new() { new() { isCleared = true, starNum = 12 }, new() { starNum = 10 }, new() };
+		(ud.gameRecord.seasonRecord[0], ud.gameRecord.seasonRecord[1]) = (new() { isCleared = true, starNum = 12 }, new() { starNum = 10 });
 		var rec = new GameObject("activator").AddComponent<Receiver>();
 		var s = Enumerable.Range(0, 3).Select(n => SceneObject<SeasonSelectSlot>("slot", x => {
 			GameObject g = x.gameObject;
