@@ -133,14 +133,14 @@ namespace UnityEngine
 			hitInfo = default;
 			bool hit = false;
 			Vector3 d = direction.normalized;
-			foreach (var c in Host.comps.OfType<Collider>())
+			foreach (var c in Host.Colliders())
 			{
-				if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & 1 << c.gameObject.layer) == 0)
-					continue;
 				Vector3 v = c.transform.position - origin;
 				float along = Vector3.Dot(v, d), across = v.sqrMagnitude - along * along;
-				float t = along - Mathf.Sqrt(Mathf.Max(0, c.radius * c.radius - across));
-				if (across <= c.radius * c.radius && t >= 0 && t <= maxDistance && (!hit || t < hitInfo.distance))
+				if ((layerMask & 1 << c.gameObject.layer) == 0 || across > c.radius * c.radius)
+					continue;
+				float t = along - Mathf.Sqrt(c.radius * c.radius - across);
+				if (t >= 0 && t <= maxDistance && (!hit || t < hitInfo.distance))
 				{
 					hitInfo.distance = t;
 					hit = true;

@@ -527,10 +527,13 @@ namespace UnityEngine
 					c.done = true;
 		}
 
-		// Pairs of enabled colliders on active objects, one a trigger, nearer than their radii's sum.
+		// Enabled colliders on active objects.
+		internal static IEnumerable<Collider> Colliders() => comps.OfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy);
+
+		// Pairs of live colliders, one a trigger, nearer than their radii's sum.
 		static void Triggers()
 		{
-			var cs = comps.OfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToArray();
+			var cs = Colliders().ToArray();
 			var now = new List<(Collider, Collider)>();
 			for (int i = 0; i < cs.Length; i++)
 				for (int j = i + 1; j < cs.Length; j++)
