@@ -9,8 +9,8 @@ public class GameRecord
 	public List<SeasonRecordData> seasonRecord;
 
 	/// <summary>
-	/// Keeps an entry for every season of the game and copies the current season's stars into its entry; the season counts as cleared when all its
-	/// tracks are.
+	/// Keeps an entry for every season of the game and copies the current season's stars into its
+	/// entry; the season counts as cleared when all its tracks are.
 	/// </summary>
 	public void UpdateSeasonRecord()
 	{

@@ -128,7 +128,8 @@ public class ItemOriginalData
 	
 	
 	/// <summary>
-	/// Returns null for any type other than the four slots, and also before any item loader has woken.
+	/// Returns null for any type other than the four slots, and also before any item loader has
+	/// woken.
 	/// </summary>
 	public static List<ItemOriginalData> GetItemList(ItemType itemType)
 	{

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Registers its serialized opponent into the shared dictionary and list when the scene object wakes.
+/// Registers its serialized opponent into the shared dictionary and list when the scene object
+/// wakes.
 /// </summary>
 public class OppCharOriginalDataLoader : MonoBehaviour 
 {
