@@ -34,14 +34,13 @@ public class SeasonSelectSlot : MonoBehaviour
 		// Season numbers are zero-based internally, so season index 0 is shown as "1".
 		seaonNumText.text = (seasonNum + 1).ToString();		//	seasonNum + 1
 		this.seasonNum = seasonNum;
-		// Read before the null check below, so a null seasonRecord list fails here first.
-		sRecord = record.seasonRecord[seasonNum];
 
 		// sRecord nullpointer	2015.09.16
 		if (record.seasonRecord == null)
 		{
 			record.UpdateSeasonRecord();
 		}
+		sRecord = record.seasonRecord[seasonNum];
 
 		// 현재 시즌 마크 설정(seasonnum==-1일때는 꺼짐)
 		currentSeasonMark.SetActive(sData.seasonNum == seasonNum);

@@ -93,14 +93,14 @@ public class TrophyRecordUI : MonoBehaviour
 			{
 				GooglePlayerTemplate player = SA_Singleton<GooglePlayManager>.instance.GetPlayerById(curScore.playerId);
 				// Highlights the row whose player id matches the current player.
-				rankEntity[i].Init(i + stRank, (player == null) ? "-" : player.name, curScore.score, score.playerId == curScore.playerId);
+				rankEntity[i].Init(i + stRank, (player == null) ? "-" : player.name, curScore.score, score != null && score.playerId == curScore.playerId);
 			}
 		}
 	}
 	
 	public void ButtonActToLogin()
 	{
-		socialTab.TabSelect(3);
+		socialTab.TabSelect(1);
 		GPLoginHandler loginHandler = GPLoginHandler.NewGPLoginHandler(LoginReceiveInLoading);
 		loginHandler.Login();
 	}
@@ -111,6 +111,9 @@ public class TrophyRecordUI : MonoBehaviour
 		{
 			UploadScore();
 		}
-		socialTab.TabSelect(3);
+		else
+		{
+			socialTab.TabSelect(3);
+		}
 	}
 }

@@ -236,6 +236,10 @@ public class ScreenTests : GameTest
 		Assert.Equal((1, null), (rec.got, OpenDialogue()));
 		s[2].ButtonAct_Self();
 		Assert.Equal((1, "Clear the previous season to open this one."), (rec.got, OpenDialogue().descText.text));
+		// A save with no season record: Init rebuilds it.
+		ud.gameRecord.seasonRecord = null;
+		s[0].Init(0);
+		Assert.Equal((50, 3, "0"), (ud.gameRecord.seasonRecord.Count, ShownTab(s[0].trophyTab), s[0].starNumText.text));
 	}
 
 	static SeasonClearUI SeasonClear(int seasonNum, int starsEach)

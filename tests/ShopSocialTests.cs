@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -167,6 +168,12 @@ public class ShopSocialTests : GameTest
 		Assert.Equal(new[] { "B", "C", "ME", "-", "" }, ui.rankEntity.Select(e => e.nameText.text));
 		Assert.Equal(new[] { "400", "300", "150", "100", "" }, ui.rankEntity.Select(e => e.scoreText.text));
 		Assert.Equal(new[] { false, false, true, false, false }, ui.rankEntity.Select(e => e.highlight.activeSelf));
+		// A board on which the player has no score lists from rank 1, no row highlighted.
+		var other = new GPLeaderBoard();
+		other.SetScore("a", 500);
+		typeof(TrophyRecordUI).GetMethod("RecieveLeaderboard", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ui, new object[] { 2, other });
+		Assert.Equal(new[] { "1", "", "", "", "" }, ui.rankEntity.Select(e => e.rankText.text));
+		Assert.DoesNotContain(true, ui.rankEntity.Select(e => e.highlight.activeSelf));
 	}
 
 	[Theory]
