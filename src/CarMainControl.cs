@@ -69,6 +69,11 @@ public class CarMainControl : MonoBehaviour
 		oldMove = 0;
 	}
 
+	void OnDestroy()
+	{
+		Destroy(pathObj);
+	}
+
 	public void InitStat(RunnerStat stat)
 	{
 		this.maxSpeed = stat.speed * 0.6f;

@@ -21,7 +21,7 @@ public class ItemEquip : MonoBehaviour
 		skinRenderer = GetComponent<SkinnedMeshRenderer>();
 		
 		originalMesh = skinRenderer.sharedMesh;
-		originalMat = skinRenderer.materials;
+		originalMat = skinRenderer.sharedMaterials;
 		originalBones = skinRenderer.bones;
 	}
 	

@@ -18,7 +18,7 @@ public class OppItemEquip : MonoBehaviour
 		skinRenderer = GetComponent<SkinnedMeshRenderer>();
 		
 		originalMesh = skinRenderer.sharedMesh;
-		originalMat = skinRenderer.materials;
+		originalMat = skinRenderer.sharedMaterials;
 		originalBones = skinRenderer.bones;
 	}
 	

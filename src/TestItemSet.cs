@@ -24,7 +24,7 @@ public class TestItemSet : MonoBehaviour
 	{
 		skinRenderer = GetComponent<SkinnedMeshRenderer>();
 		originalMesh = skinRenderer.sharedMesh;
-		originalMat = skinRenderer.materials;
+		originalMat = skinRenderer.sharedMaterials;
 		originalBones = skinRenderer.bones;
 	}
 	
