@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 public class CharSelect : DCAnimateClose
 {
@@ -28,10 +27,6 @@ public class CharSelect : DCAnimateClose
 	public Text scoreBonusText;
 
 	CharSelectCamControl camControl;
-
-	static Dictionary<string, int> ww;
-
-	static Dictionary<string, int> wx;
 
 	// Use this for initialization
 	void OnEnable ()

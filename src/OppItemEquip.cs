@@ -31,7 +31,6 @@ public class OppItemEquip : MonoBehaviour
 			return;
 
 		oppData = data;
-		GameData gameData = DataClass.Instance.gameData;
 		ItemOriginalData item = oppData.GetItemData(itemType);
 		
 		if(!ItemOriginalData.IsNullOrEmpty(item))

@@ -137,7 +137,6 @@ public class TrackSelect : MonoBehaviour
 
     public void SwitchClearAnimRequire()
     {
-        var gameData = DataClass.Instance.gameData;
         var trackData = DataClass.Instance.userData.seasonData.GetCurrentTrack();
         if (trackData.isCleared && !trackData.isClearAnimed)
         {

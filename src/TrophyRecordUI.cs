@@ -20,9 +20,6 @@ public class TrophyRecordUI : MonoBehaviour
 	 */
 	public void OnEnable()
 	{
-		UserData uData = DataClass.Instance.userData;
-		GameData gameData = DataClass.Instance.gameData;
-		
 		// Scores upload only while already connected; otherwise socialTab shows the connecting or
 		// login state.
 		if( GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED )
@@ -42,7 +39,6 @@ public class TrophyRecordUI : MonoBehaviour
 	void UploadScore()
 	{
 		socialTab.TabSelect(2);
-		GameData gameData = DataClass.Instance.gameData;
 		GameRecord gRecord = DataClass.Instance.userData.gameRecord;
 		// The leaderboard arrives through RecieveLeaderboard once the submit finishes.
 		GPSubmitScoreListHandler scoreListHandler = GPSubmitScoreListHandler.NewGPSubmitScoreHandler(2, RecieveLeaderboard);
