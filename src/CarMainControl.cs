@@ -275,7 +275,7 @@ public class CarMainControl : MonoBehaviour
 			if (isTurbo)
 			{
 				gd.isCrashedScore = true;
-				gd.Score += (int)(1000 * (gd.ComboCount + 1) * gd.scoreMultiplier * DCConst.GetDifficultyBonus((int)DataClass.Instance.userData.seasonData.difficulty));
+				gd.Score += (int)(1000 * (gd.ComboCount + 1) * gd.scoreMultiplier * DCConst.GetDifficultyBonus(DataClass.Instance.userData.seasonData.difficulty));
 				DCUtility.soundPopAtOrigin("crash", false);
 			}
 			else

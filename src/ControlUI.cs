@@ -31,7 +31,7 @@ public class ControlUI : MonoBehaviour
 		
 		// Steering speed scales with the handle stat. For example, a handle of 20 gives 6 units
 		// per second.
-		steerSpeed = (float) DataClass.Instance.gameData.finalStat.handle *
+		steerSpeed = DataClass.Instance.gameData.finalStat.handle *
 			0.3f;
 			
 		controlModeTab.TabSelect((SettingData.Instance.controlType == "bothSide")? 1 : 0);

@@ -11,7 +11,7 @@ public class MedalDisaply : DCAnimateClose
 			return;
 		
 		haloObject.SetActive(true);
-		int pos = (int) DataClass.Instance.gameData.finalPos;
+		int pos = DataClass.Instance.gameData.finalPos;
 		// In the All mode only first place gets tab 4 and every other place gets tab 5. Other
 		// modes map places 1 to 3 onto tabs 0 to 2 and everything else onto tab 3.
 		switch (DataClass.Instance.gameData.currentGameMode)

@@ -39,7 +39,7 @@ public class SeasonClearUI : MonoBehaviour
 		                                  DCConst.GetTrophyType(seasonStarNum)));
 
 		//	초기 활성화 된 게 없도록 초기화 한다.
-		for (int i = 0; i < (int)starObj.Length; i++)
+		for (int i = 0; i < starObj.Length; i++)
 		{
 			starObj[i].SetActive(false);
 		}
@@ -57,7 +57,7 @@ public class SeasonClearUI : MonoBehaviour
 			// Counts from 0 up to the star total, taking 0.2 seconds per star; for example, 5
 			// stars take 1 second. FinalStarCount runs at the end and advances the storyboard.
 			DCAnimation.AddCountAnim(gameObject,
-			                  0, seasonStarNum, (int)seasonStarNum, (int)seasonStarNum * 0.2f,
+			                  0, seasonStarNum, seasonStarNum, seasonStarNum * 0.2f,
 			                  UpdateStartCount, FinalStarCount, true);
 		}
 
@@ -128,7 +128,7 @@ public class SeasonClearUI : MonoBehaviour
 		// effect on.
 		int seasonStarNum = DataClass.Instance.userData.seasonData.GetSeasonStarNum();
 
-		for (int i = 0; i < (int)starObj.Length; i++)
+		for (int i = 0; i < starObj.Length; i++)
 		{
 			starObj[i].SetActive(( i < seasonStarNum) ? true : false);
 		}
