@@ -87,11 +87,6 @@ public class ItemOriginalData
 	public static void MakeList()
 	{
 		// 1) Full list
-		list = (from pair in dict 
-				orderby pair.Key
-				select pair.Value)
-				.ToList();
-
         var result = from pair in dict orderby pair.Key select pair.Value;		
 			
         list = result.ToList();

@@ -41,8 +41,6 @@ public class OppCharOriginalData
 	public static void MakeList()
 	{
 		list = (from pair in dict orderby pair.Key select pair.Value).ToList();
-		var result = from pair in dict orderby pair.Key select pair.Value;
-        list = result.ToList();
 	}
 	
 	

@@ -15,11 +15,9 @@ public class iTweenPathExtand : iTweenPath
     /// </summary>
     public iTweenPathExtand()
     {
-        var speed = new List<float>();
-        speed.Add(1.0f);
-        speed.Add(1.0f);
-
-        nodeSpeed = speed;
+        nodeSpeed = new List<float>();
+        nodeSpeed.Add(1.0f);
+        nodeSpeed.Add(1.0f);
     }
 
     static public Vector3[] pathMap;
